@@ -119,6 +119,45 @@ namespace MedicinaMuncii.Repository.Implementations
             _objectSet.DeleteObject(entity);
         }
 
+        /// <summary>
+        /// Applies the entity's own ChangeTracker.State to the context. Children newly added to its
+        /// collections are taken out while the entity is attached, so they are not attached as
+        /// unchanged, and put back afterwards to be inserted; children removed are deleted.
+        /// </summary>
+        public void Save(T entity)
+        {
+            var addingEntities = new Dictionary<string, List<ParentChildEntityPair>>();
+            DetachAddingEntities(entity, addingEntities);
+
+            switch (entity.ChangeTracker.State)
+            {
+                case ObjectState.Added:
+                    Add(entity);
+                    break;
+                case ObjectState.Modified:
+                    Update(entity);
+                    break;
+                case ObjectState.Deleted:
+                    Delete(entity);
+                    break;
+                default:
+                    _objectSet.Attach(entity);
+                    break;
+            }
+
+            RemoveDeletingEntities(entity);
+
+            foreach (var item in addingEntities)
+            {
+                foreach (var data in item.Value)
+                {
+                    var collection = data.ParentEntity.GetType().GetProperty(item.Key).GetValue(data.ParentEntity, null);
+                    collection.GetType().InvokeMember("Add", BindingFlags.Instance | BindingFlags.Public | BindingFlags.InvokeMethod, null,
+                              collection, new object[] { data.ChildEntity });
+                }
+            }
+        }
+
 
         /// <summary>
         /// A null dictionary runs the procedure with no parameters; the result is the count the

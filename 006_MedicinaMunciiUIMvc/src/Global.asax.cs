@@ -17,6 +17,16 @@ namespace MedicinaMuncii.UI.Mvc
 
         }
 
+        public static void RegisterRoutes(RouteCollection routes)
+        {
+            routes.IgnoreRoute("{resource}.axd/{*pathInfo}");
+
+            routes.MapRoute(
+                "Default",
+                "{controller}/{action}/{id}",
+                new { controller = "Application", action = "AptitudeForm", id = UrlParameter.Optional });
+        }
+
         protected void Application_Start()
         {
             AreaRegistration.RegisterAllAreas();

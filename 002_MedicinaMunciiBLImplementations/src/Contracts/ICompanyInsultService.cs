@@ -1,0 +1,8 @@
+using MedicinaMuncii.Entities;
+
+namespace MedicinaMuncii.BL.Contracts
+{
+    public interface ICompanyInsultService : IEntityService<CompanyInsult>
+    {
+    }
+}

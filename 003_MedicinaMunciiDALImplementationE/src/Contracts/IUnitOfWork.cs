@@ -1,0 +1,7 @@
+namespace MedicinaMuncii.DAL.Contracts
+{
+    public interface IUnitOfWork
+    {
+        int SaveChanges();
+    }
+}

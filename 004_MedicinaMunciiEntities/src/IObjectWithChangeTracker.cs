@@ -1,0 +1,7 @@
+namespace MedicinaMuncii.Entities
+{
+    public interface IObjectWithChangeTracker
+    {
+        ObjectChangeTracker ChangeTracker { get; }
+    }
+}

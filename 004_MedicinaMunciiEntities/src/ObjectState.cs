@@ -1,0 +1,10 @@
+namespace MedicinaMuncii.Entities
+{
+    public enum ObjectState
+    {
+        Unchanged,
+        Added,
+        Modified,
+        Deleted
+    }
+}

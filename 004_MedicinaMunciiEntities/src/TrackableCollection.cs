@@ -1,0 +1,25 @@
+using System.Collections.ObjectModel;
+
+namespace MedicinaMuncii.Entities
+{
+    public class TrackableCollection<T> : ObservableCollection<T>
+    {
+        // Removing the items one by one raises a removal event for each, so the fixups see them.
+        protected override void ClearItems()
+        {
+            while (Count > 0)
+            {
+                RemoveAt(Count - 1);
+            }
+        }
+
+        // The fixups may add an item that is already in the collection; it is kept once.
+        protected override void InsertItem(int index, T item)
+        {
+            if (!Contains(item))
+            {
+                base.InsertItem(index, item);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using MedicinaMuncii.Entities;
+
+namespace MedicinaMuncii.Repository.Contracts
+{
+    public interface IExaminationTypeRepository : IGenericRepository<ExaminationType>
+    {
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="MedicinaMuncii.UI.Mvc.MvcApplication" Language="C#" %>
