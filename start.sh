@@ -47,7 +47,8 @@ http {
     }
 }
 CONF
-TMPDIR=$RUNDIR/tmp nohup fastcgi-mono-server4 /applications=/:"$WEBROOT" /socket=tcp:$FCGI \
+# ASP.NET shadow-copies the assemblies, so the native SQLite library is found through the path.
+LD_LIBRARY_PATH=$WEBROOT/bin TMPDIR=$RUNDIR/tmp nohup fastcgi-mono-server4 /applications=/:"$WEBROOT" /socket=tcp:$FCGI \
     > "$RUNDIR/fastcgi.log" 2>&1 &
 echo $! > "$RUNDIR/fastcgi.pid"
 nginx -c "$RUNDIR/nginx.conf"

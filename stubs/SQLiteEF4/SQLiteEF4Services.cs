@@ -1,8 +1,10 @@
-// Stand-in that adapts System.Data.SQLite to Mono's EF4: provider services over System.Data.SQLite.Linq (own manifest factory, changes() read-back).
+// Stand-in that adapts System.Data.SQLite to Mono's EF4: provider services over System.Data.SQLite.Linq (own manifest factory, changes() read-back, declared result types).
 using System;
 using System.Data.Common;
 using System.Data.Common.CommandTrees;
+using System.Data.Metadata.Edm;
 using System.Data.SQLite;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Xml;
@@ -20,6 +22,14 @@ namespace SQLiteEF4
         {
             var cmd = Inner.CreateCommandDefinition(manifest, tree).CreateCommand();
             cmd.CommandText = cmd.CommandText.Replace("last_rows_affected()", "changes()");
+            var query = tree as DbQueryCommandTree;
+            if (query != null)
+            {
+                // Result columns that are expressions (as in the UNION ALL of an Include) have no declared
+                // type and would come back as Int64: a TYPES prefix gives every column its store type.
+                var row = (RowType)((CollectionType)query.Query.ResultType.EdmType).TypeUsage.EdmType;
+                cmd.CommandText = "TYPES " + string.Join(", ", row.Properties.Select(p => manifest.GetStoreType(p.TypeUsage).EdmType.Name)) + ";" + cmd.CommandText;
+            }
             return CreateCommandDefinition(cmd);
         }
 

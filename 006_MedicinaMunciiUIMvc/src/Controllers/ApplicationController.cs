@@ -58,7 +58,7 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
             viewModel.Examinations = new List<Examination>();
             if (viewModel.CompanyID != null)
             {    
-                viewModel.Company = companyService.GetByID(c => c.ID == viewModel.CompanyID.Value, "address", "employees.person", "employees.examinations", "companyinsults.insult");
+                viewModel.Company = companyService.GetByID(c => c.ID == viewModel.CompanyID.Value, "address", "employees.person", "employees.examinations", "employees.examinations.examinationrecomandations", "companyinsults.insult");
                 
                 foreach (Employee employee in viewModel.Company.employees)
                 {
@@ -115,7 +115,7 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
                 AptitudePrintFormViewModel printVM = new AptitudePrintFormViewModel();
                 printVM.ExaminationTypes = viewModel.ExaminationTypes;
                 printVM.MedicalAdvices = viewModel.MedicalAdvices;
-                printVM.HostCompany = companyService.GetByID(c => c.ID == Settings.Default.HostCompanyID);
+                printVM.HostCompany = companyService.GetByID(c => c.ID == Settings.Default.HostCompanyID, "address");
                 printVM.Examinations = new List<Examination>();
                 foreach (Examination ex in viewModel.Examinations)
                 {
@@ -158,7 +158,7 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
 
         public ActionResult LoadExaminations(int companyID, bool allExaminations, int day, int month, int year)
         {
-            Company company = companyService.GetByID(c => c.ID == companyID, "address", "employees", "employees.person", "employees.examinations");
+            Company company = companyService.GetByID(c => c.ID == companyID, "address", "employees", "employees.person", "employees.examinations", "employees.examinations.examinationtype", "employees.examinations.medicalAdvice");
             List<Examination> examinations = new List<Examination>();
             foreach (Employee employee in company.employees)
             {

@@ -28,7 +28,7 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
 
         public ActionResult Index()
         {
-            var companies = companyService.GetAll("employees");
+            var companies = companyService.GetAll("employees", "address");
 
             ViewData["Insults"] = insultsService.GetAll();
 
