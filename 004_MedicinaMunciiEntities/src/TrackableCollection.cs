@@ -12,14 +12,5 @@ namespace MedicinaMuncii.Entities
                 RemoveAt(Count - 1);
             }
         }
-
-        // The fixups may add an item that is already in the collection; it is kept once.
-        protected override void InsertItem(int index, T item)
-        {
-            if (!Contains(item))
-            {
-                base.InsertItem(index, item);
-            }
-        }
     }
 }
