@@ -94,6 +94,18 @@ namespace MedicinaMuncii.Tests
             }
         }
 
+        // The site's log4net file; the site keeps it open for writing.
+        public string Log
+        {
+            get
+            {
+                using (var reader = new StreamReader(new FileStream(Path.Combine(directory, "site", "App_Data", "MedicinaMuncii.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                {
+                    return reader.ReadToEnd();
+                }
+            }
+        }
+
         public int Id(string table, string name)
         {
             return int.Parse(Sql("select max(ID) from " + table + " where Name = @p0", name));

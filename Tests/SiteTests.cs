@@ -46,12 +46,23 @@ namespace MedicinaMuncii.Tests
         }
 
         [Fact]
-        public void FailedSaveShowsTheFormAgain()
+        public void FailedSaveShowsTheFormAgainAndErrorsAreLogged()
         {
+            int logged = site.Log.Length;
             string page = site.Post("/Insult/Create", "Name=");
             Assert.Contains("<h2>Creare injurie</h2>", page);
             Assert.Contains("name=\"Name\"", page);
             Assert.Equal("0", site.Sql("select count(*) from Insults where Name is null or Name = ''"));
+
+            // An insult still used by a company: the foreign key refuses the delete and the request ends in Application_Error.
+            site.Post("/Insult/Create", "Name=Vibratii");
+            int id = site.Id("Insults", "Vibratii");
+            site.Post("/Company/Create", "Name=Gama", "address.City=Arad", "Insult" + id + "=true", "Insult" + id + "=false");
+            Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => site.Get("/Insult/Delete/" + id));
+            string log = site.Log.Substring(logged);
+            Assert.Contains("INFO  MedicinaMuncii.UI.Mvc.MvcApplication - Application started.", site.Log);
+            Assert.Contains("ERROR MedicinaMuncii.UI.Mvc.Controllers.BaseController - ", log);
+            Assert.Contains("ERROR MedicinaMuncii.UI.Mvc.MvcApplication - ", log);
         }
 
         [Fact]
