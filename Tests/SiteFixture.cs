@@ -94,16 +94,9 @@ namespace MedicinaMuncii.Tests
             }
         }
 
-        // The site's log4net file; the site keeps it open for writing.
         public string Log
         {
-            get
-            {
-                using (var reader = new StreamReader(new FileStream(Path.Combine(directory, "site", "App_Data", "MedicinaMuncii.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-                {
-                    return reader.ReadToEnd();
-                }
-            }
+            get { return File.ReadAllText(Path.Combine(directory, "site", "App_Data", "MedicinaMuncii.log")); }
         }
 
         public int Id(string table, string name)

@@ -59,10 +59,10 @@ namespace MedicinaMuncii.Tests
             int id = site.Id("Insults", "Vibratii");
             site.Post("/Company/Create", "Name=Gama", "address.City=Arad", "Insult" + id + "=true", "Insult" + id + "=false");
             Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => site.Get("/Insult/Delete/" + id));
-            string log = site.Log.Substring(logged);
-            Assert.Contains("INFO  MedicinaMuncii.UI.Mvc.MvcApplication - Application started.", site.Log);
-            Assert.Contains("ERROR MedicinaMuncii.UI.Mvc.Controllers.BaseController - ", log);
-            Assert.Contains("ERROR MedicinaMuncii.UI.Mvc.MvcApplication - ", log);
+            string log = site.Log;
+            Assert.Contains("INFO  MedicinaMuncii.UI.Mvc.MvcApplication - Application started.", log);
+            Assert.Contains("ERROR MedicinaMuncii.UI.Mvc.Controllers.BaseController - ", log.Substring(logged));
+            Assert.Contains("ERROR MedicinaMuncii.UI.Mvc.MvcApplication - ", log.Substring(logged));
         }
 
         [Fact]
