@@ -68,6 +68,9 @@ namespace MedicinaMuncii.Tests
                 Assert.Contains("name=\"Examination" + examination[0] + "\"", page);
             }
             Assert.Equal(2, Regex.Matches(page, "<td>Periodic Delta</td>").Count);
+
+            // With no company chosen there is no one to examine: the page comes back.
+            Assert.Contains("name=\"CompanyID\"", site.Post("/Application/CompanyView", "Action=CreateExaminations", "ExaminationTypeID=" + ids.Type, "MedicalAdviceID=" + ids.Advice));
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace MedicinaMuncii.Tests
@@ -55,6 +56,18 @@ namespace MedicinaMuncii.Tests
         public string Get(string path)
         {
             return Answer(path, client.GetAsync(path).Result);
+        }
+
+        public HttpStatusCode Status(string path)
+        {
+            return client.GetAsync(path).Result.StatusCode;
+        }
+
+        // Deletes as the list's delete button does: a post with the anti-forgery token of the list page.
+        public string Delete(string controller, object id)
+        {
+            string token = Regex.Match(Get("/" + controller + "/Index"), "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)").Groups[1].Value;
+            return Post("/" + controller + "/Delete/" + id, "__RequestVerificationToken=" + token);
         }
 
         // Posts the fields ("name=value", a name may repeat).

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Xunit;
 
 namespace MedicinaMuncii.Tests
@@ -24,6 +25,7 @@ namespace MedicinaMuncii.Tests
             {
                 Assert.Contains(link, page);
             }
+            Assert.Equal(HttpStatusCode.NotFound, site.Status("/Nothing/Index"));
         }
 
         [Theory]
@@ -41,7 +43,7 @@ namespace MedicinaMuncii.Tests
             site.Post("/" + controller + "/Edit/" + id, "Name=Audiometrie tonala");
             Assert.Contains("<td>Audiometrie tonala</td>", site.Get("/" + controller + "/Index"));
 
-            site.Get("/" + controller + "/Delete/" + id);
+            site.Delete(controller, id);
             Assert.DoesNotContain("Audiometrie", site.Get("/" + controller + "/Index"));
         }
 
@@ -58,7 +60,7 @@ namespace MedicinaMuncii.Tests
             site.Post("/Insult/Create", "Name=Vibratii");
             int id = site.Id("Insults", "Vibratii");
             site.Post("/Company/Create", "Name=Gama", "address.City=Arad", "Insult" + id + "=true", "Insult" + id + "=false");
-            Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => site.Get("/Insult/Delete/" + id));
+            Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => site.Delete("Insult", id));
             string log = site.Log;
             Assert.Contains("INFO  MedicinaMuncii.UI.Mvc.MvcApplication - Application started.", log);
             Assert.Contains("ERROR MedicinaMuncii.UI.Mvc.Controllers.BaseController - ", log.Substring(logged));
@@ -85,7 +87,11 @@ namespace MedicinaMuncii.Tests
             Assert.Contains("Scurta Nr.: 9,  Sibiu", site.Get("/Company/Index"));
             Assert.Equal(dust.ToString(), site.Sql("select InsultID from CompanyInsults where CompanyID = @p0", id));
 
-            site.Get("/Company/Delete/" + id);
+            // Only the list's delete button deletes: a link (GET) or a post without its token does not.
+            Assert.Equal(HttpStatusCode.NotFound, site.Status("/Company/Delete/" + id));
+            Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => site.Post("/Company/Delete/" + id));
+            Assert.Contains("Mobila SA", site.Get("/Company/Index"));
+            site.Delete("Company", id);
             Assert.DoesNotContain("Mobila SA", site.Get("/Company/Index"));
             Assert.Equal("0", site.Sql("select count(*) from CompanyInsults where CompanyID = @p0", id));
         }
@@ -109,7 +115,11 @@ namespace MedicinaMuncii.Tests
             Assert.Contains("<td>Enescu Maria</td>", site.Get("/Employee/Index"));
             Assert.Equal("Arad", site.Sql("select City from Addresses where ID = @p0", ids[2]));
 
-            site.Get("/Employee/Delete/" + ids[0]);
+            // A failed save (the company is gone) shows the form again with the companies to pick from.
+            Assert.Contains("<option value=\"" + alfa + "\">Alfa</option>", site.Post("/Employee/Edit/" + ids[0], "CompanyID=0", "Number=2", "person.ID=" + ids[1],
+                "person.LastName=Enescu", "person.FirstName=Maria", "person.address.ID=" + ids[2], "person.address.City=Arad"));
+
+            site.Delete("Employee", ids[0]);
             Assert.DoesNotContain("Enescu", site.Get("/Employee/Index"));
         }
 
@@ -132,7 +142,16 @@ namespace MedicinaMuncii.Tests
                 "Recomandation" + glasses + "=false", "Recomandation" + earplugs + "=true", "Recomandation" + earplugs + "=false");
             Assert.Equal(earplugs.ToString(), site.Sql("select RecomandationID from ExaminationRecomandations where ExaminationID = @p0", id));
 
-            site.Get("/Examination/Delete/" + id);
+            // Failed saves (no employee) show the forms again with their lists to pick from.
+            string employee = "<option value=\"" + ids.Employees[0] + "\">", type = "\">Periodic Gama</option>";
+            string page = site.Post("/Examination/Create", "EmployeeID=0", "Date=2026-03-02", "ExaminationTypeID=" + ids.Type, "MedicalAdviceID=" + ids.Advice);
+            Assert.Contains(employee, page);
+            Assert.Contains(type, page);
+            page = site.Post("/Examination/Edit/" + id, "EmployeeID=0", "Date=2026-03-02", "ExaminationTypeID=" + ids.Type, "MedicalAdviceID=" + ids.Advice);
+            Assert.Contains(employee, page);
+            Assert.Contains(type, page);
+
+            site.Delete("Examination", id);
             Assert.Equal("0|0", site.Sql("select (select count(*) from Examinations where ID = @p0), (select count(*) from ExaminationRecomandations where ExaminationID = @p0)", id));
         }
     }

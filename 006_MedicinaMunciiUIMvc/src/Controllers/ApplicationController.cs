@@ -71,7 +71,7 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
 
             if (viewModel.Action == createExaminationsAction)
             {
-                if (viewModel.MedicalAdviceID != null && viewModel.ExaminationTypeID != null)
+                if (viewModel.Company != null && viewModel.MedicalAdviceID != null && viewModel.ExaminationTypeID != null)
                 {
                     foreach (Employee employee in viewModel.Company.employees)
                     {

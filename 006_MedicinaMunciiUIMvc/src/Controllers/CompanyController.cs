@@ -154,6 +154,8 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
             ViewData["Insults"] = insultsService.GetAll();

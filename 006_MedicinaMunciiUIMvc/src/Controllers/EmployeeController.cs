@@ -91,10 +91,14 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
             catch (Exception ex)
             {
                 log.Error(ex);
-                return View();
+
+                ViewData["Companies"] = companyService.GetAll();
+                return View(employee);
             }
         }
 
+        [AcceptVerbs(HttpVerbs.Post)]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
             employeeService.Delete(e => e.ID == id);

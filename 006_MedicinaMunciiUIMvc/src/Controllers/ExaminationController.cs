@@ -78,6 +78,11 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
             catch (Exception ex)
             {
                 log.Error(ex);
+
+                ViewData["Employees"] = employeeService.GetAll("person");
+                ViewData["MedicalAdvices"] = medicalAdviceService.GetAll();
+                ViewData["ExaminationTypes"] = examinationTypeService.GetAll();
+                ViewData["Recomandations"] = recomandationService.GetAll();
                 return View();
             }
         }
@@ -131,10 +136,17 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
             catch (Exception ex)
             {
                 log.Error(ex);
-                return View();
+
+                ViewData["Employees"] = employeeService.GetAll("person");
+                ViewData["MedicalAdvices"] = medicalAdviceService.GetAll();
+                ViewData["ExaminationTypes"] = examinationTypeService.GetAll();
+                ViewData["Recomandations"] = recomandationService.GetAll();
+                return View(examination);
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
 			examinationService.Delete(e => e.ID == id);

@@ -77,6 +77,8 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
             }
         }
 
+        [AcceptVerbs(HttpVerbs.Post)]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
             examinationTypeService.Delete(et => et.ID == id);

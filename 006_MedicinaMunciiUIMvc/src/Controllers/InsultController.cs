@@ -64,6 +64,8 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
             insultService.Delete(i => i.ID == id);

@@ -76,6 +76,8 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
             }
         }
 
+        [AcceptVerbs(HttpVerbs.Post)]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
             medicalAdviceService.Delete(ma => ma.ID == id);

@@ -67,6 +67,8 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(int id)
         {
 			recomandationService.Delete(r => r.ID == id);

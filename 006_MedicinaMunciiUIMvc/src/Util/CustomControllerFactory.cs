@@ -14,6 +14,11 @@ namespace MedicinaMuncii.UI.Mvc.Util
 
         protected override IController GetControllerInstance(RequestContext requestContext, Type controllerType)
         {
+            if (controllerType == null)
+            {
+                return base.GetControllerInstance(requestContext, controllerType);
+            }
+
             return IoCWorker.Resolve(controllerType) as IController;
         } 
         #endregion
