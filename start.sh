@@ -6,7 +6,7 @@
 set -e
 cd "$(dirname "$0")"
 PORT=${PORT:-8080}
-WEBROOT=$(realpath "${WEBROOT:-006_MedicinaMunciiUIMvc/src}")
+WEBROOT=$(realpath "${WEBROOT:-MedicinaMuncii.UI.Mvc}")
 RUNDIR=$(realpath -m "${RUNDIR:-run/$PORT}")
 
 stop() {
@@ -20,7 +20,7 @@ if [ "$1" = stop ]; then stop; exit 0; fi
 [ -f "$WEBROOT/bin/MedicinaMuncii.UI.Mvc.dll" ] || dotnet build MedicinaMuncii.sln
 mkdir -p "$WEBROOT/App_Data" "$RUNDIR/tmp"
 DB=$WEBROOT/App_Data/MedicinaMuncii.db
-[ -f "$DB" ] || sqlite3 "$DB" < 003_MedicinaMunciiDALImplementationE/src/MedicinaMunciiEntities.sql
+[ -f "$DB" ] || sqlite3 "$DB" < MedicinaMuncii.DAL.Implementation.EF/MedicinaMunciiEntities.sql
 
 stop
 FCGI=127.0.0.1:$((PORT + 1000))

@@ -26,7 +26,7 @@ namespace MedicinaMuncii.Tests
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
 
-            var web = new DirectoryInfo(Path.Combine(TestDatabase.Root, "006_MedicinaMunciiUIMvc", "src"));
+            var web = new DirectoryInfo(Path.Combine(TestDatabase.Root, "MedicinaMuncii.UI.Mvc"));
             foreach (var file in web.GetFiles("*", SearchOption.AllDirectories).Where(f => !f.FullName.Contains("App_Data")))
             {
                 string target = Path.Combine(directory, "site", file.FullName.Substring(web.FullName.Length + 1));

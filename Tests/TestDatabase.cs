@@ -26,7 +26,7 @@ namespace MedicinaMuncii.Tests
             string file = Path.Combine(directory, "MedicinaMuncii.db");
             File.Delete(file);
             var sqlite = Process.Start(new ProcessStartInfo("sqlite3", "\"" + file + "\"") { RedirectStandardInput = true, UseShellExecute = false });
-            sqlite.StandardInput.Write(File.ReadAllText(Path.Combine(Root, "003_MedicinaMunciiDALImplementationE", "src", "MedicinaMunciiEntities.sql")));
+            sqlite.StandardInput.Write(File.ReadAllText(Path.Combine(Root, "MedicinaMuncii.DAL.Implementation.EF", "MedicinaMunciiEntities.sql")));
             sqlite.StandardInput.Close();
             sqlite.WaitForExit();
             return file;
