@@ -69,7 +69,6 @@ namespace MedicinaMuncii.BL.Implementations
 
         public IList<T> Find(Expression<Func<T, bool>> where)
         {
-            var unitOfWork = _repository.UnitOfWork;
             return _repository.Find(where).ToList();
         }
 

@@ -55,8 +55,7 @@ namespace MedicinaMuncii.Repository.Implementations
         /// </summary>
         public IEnumerable<T> GetAll(params string[] includes)
         {
-            var query = GetQuery(includes);
-            return query;
+            return GetQuery(includes);
         }
 
         /// <summary>
@@ -64,8 +63,7 @@ namespace MedicinaMuncii.Repository.Implementations
         /// </summary>
         public IEnumerable<T> Find(Expression<Func<T, bool>> where, params string[] includes)
         {
-            var query = GetQuery(includes).Where(where);
-            return query;
+            return GetQuery(includes).Where(where);
         }
 
         /// <summary>
@@ -73,8 +71,7 @@ namespace MedicinaMuncii.Repository.Implementations
         /// </summary>
         public T Single(Expression<Func<T, bool>> where, params string[] includes)
         {
-            var query = GetQuery(includes).Single(where);
-            return query;
+            return GetQuery(includes).Single(where);
         }
 
         /// <summary>
@@ -82,8 +79,7 @@ namespace MedicinaMuncii.Repository.Implementations
         /// </summary>
         public T SingleOrDefault(Expression<Func<T, bool>> where, params string[] includes)
         {
-            var query = GetQuery(includes).SingleOrDefault(where);
-            return query;
+            return GetQuery(includes).SingleOrDefault(where);
         }
 
         public void Add(T entity)
@@ -267,9 +263,7 @@ namespace MedicinaMuncii.Repository.Implementations
                 var navigationProperties = entity.GetType().GetProperties().Where(p => p.PropertyType.Name == "TrackableCollection`1");
                 foreach (var property in navigationProperties)
                 {
-                    var prop = property;
-
-                    var collection = entity.GetType().GetProperty(prop.Name).GetValue(entity, null) as IEnumerable;
+                    var collection = entity.GetType().GetProperty(property.Name).GetValue(entity, null) as IEnumerable;
                     foreach (var childEntity in collection)
                     {
                         var child = childEntity as IObjectWithChangeTracker;
@@ -313,9 +307,7 @@ namespace MedicinaMuncii.Repository.Implementations
                 var navigationProperties = entity.GetType().GetProperties().Where(p => p.PropertyType.Name == "TrackableCollection`1");
                 foreach (var property in navigationProperties)
                 {
-                    var prop = property;
-
-                    var collection = entity.GetType().GetProperty(prop.Name).GetValue(entity, null) as IEnumerable;
+                    var collection = entity.GetType().GetProperty(property.Name).GetValue(entity, null) as IEnumerable;
                     foreach (var childEntity in collection)
                     {
                         var child = childEntity as IObjectWithChangeTracker;

@@ -33,7 +33,7 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
             }
             else
             {
-                HttpCookie cookie = new HttpCookie(key, value.ToString());
+                HttpCookie cookie = new HttpCookie(key, value);
                 cookie.Expires = DateTime.Now.AddYears(100);
                 this.ControllerContext.HttpContext.Response.Cookies.Add(cookie);
             }

@@ -107,8 +107,7 @@ namespace MedicinaMuncii.UI.Mvc.Controllers
                 var examinationRecomandations = examinationRecomandationService.Find(er => er.ExaminationID == examination.ID);
                 foreach (var examinationRecomandation in examinationRecomandations)
                 {
-                    var toBeDeleted = examinationRecomandation;
-                    examinationRecomandationService.Delete(toBeDeleted);
+                    examinationRecomandationService.Delete(examinationRecomandation);
                 }
 
                 var recomandationKeys = form.AllKeys.Where(k => k.Contains("Recomandation"));
