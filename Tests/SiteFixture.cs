@@ -34,12 +34,17 @@ namespace MedicinaMuncii.Tests
                 file.CopyTo(target);
             }
             Script("", port);
-            client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() })
+            client = Client(port);
+            // The first company is the medical office printed on the aptitude forms (HostCompanyID 1).
+            Post("/Company/Create", "Name=Cabinet Medical Sanatatea", "address.City=Brasov");
+        }
+
+        private static HttpClient Client(int port)
+        {
+            return new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() })
             {
                 BaseAddress = new Uri("http://127.0.0.1:" + port)
             };
-            // The first company is the medical office printed on the aptitude forms (HostCompanyID 1).
-            Post("/Company/Create", "Name=Cabinet Medical Sanatatea", "address.City=Brasov");
         }
 
         private void Script(string arguments, int port)
@@ -63,11 +68,15 @@ namespace MedicinaMuncii.Tests
             return client.GetAsync(path).Result.StatusCode;
         }
 
-        // Deletes as the list's delete button does: a post with the anti-forgery token of the list page.
-        public string Delete(string controller, object id)
+        // Deletes as the row's delete button does: a post with the anti-forgery token of the row's form on
+        // the list page, fetched by this client or by a new visitor (a client with no cookies yet).
+        public string Delete(string controller, object id, bool newVisitor = false)
         {
-            string token = Regex.Match(Get("/" + controller + "/Index"), "__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)").Groups[1].Value;
-            return Post("/" + controller + "/Delete/" + id, "__RequestVerificationToken=" + token);
+            var visitor = newVisitor ? Client(client.BaseAddress.Port) : client;
+            string path = "/" + controller + "/Delete/" + id;
+            string list = Answer("/" + controller + "/Index", visitor.GetAsync("/" + controller + "/Index").Result);
+            string token = Regex.Match(list, path + "\" method=\"post\"><input name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)").Groups[1].Value;
+            return Answer(path, visitor.PostAsync(path, new FormUrlEncodedContent(new Dictionary<string, string> { { "__RequestVerificationToken", token } })).Result);
         }
 
         // Posts the fields ("name=value", a name may repeat).

@@ -91,8 +91,12 @@ namespace MedicinaMuncii.Tests
             Assert.Equal(HttpStatusCode.NotFound, site.Status("/Company/Delete/" + id));
             Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => site.Post("/Company/Delete/" + id));
             Assert.Contains("Mobila SA", site.Get("/Company/Index"));
-            site.Delete("Company", id);
+            // A new visitor's first list page: the button of a row that is not the last deletes too.
+            site.Post("/Company/Create", "Name=Lemn SRL", "address.City=Sibiu");
+            site.Delete("Company", id, newVisitor: true);
             Assert.DoesNotContain("Mobila SA", site.Get("/Company/Index"));
+            site.Delete("Company", site.Id("Companies", "Lemn SRL"));
+            Assert.DoesNotContain("Lemn SRL", site.Get("/Company/Index"));
             Assert.Equal("0", site.Sql("select count(*) from CompanyInsults where CompanyID = @p0", id));
         }
 
