@@ -11,7 +11,9 @@ RUNDIR=$(realpath -m "${RUNDIR:-run/$PORT}")
 
 stop() {
     for p in nginx fastcgi; do
-        [ -f "$RUNDIR/$p.pid" ] && kill "$(cat "$RUNDIR/$p.pid")" 2>/dev/null || true
+        pid=$(cat "$RUNDIR/$p.pid" 2>/dev/null) || continue
+        kill "$pid" 2>/dev/null || true
+        while kill -0 "$pid" 2>/dev/null; do sleep 0.1; done
         rm -f "$RUNDIR/$p.pid"
     done
 }
